@@ -174,4 +174,14 @@ namespace GarreLix.Code.Globalization
         bool HasString(string str, string page);
     }
 
+    [Serializable]
+    public class ACulture
+    {
+    }
+
+    [Serializable]
+    public class StoreInfo
+    {
+    }
+
 }

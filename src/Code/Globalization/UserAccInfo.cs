@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using System.Runtime.Remoting.Lifetime;
 using System.Windows.Forms;
 using GarreLix.Resources.Encoders;
-using GarreLix.Code.Security;
 
 
 namespace GarreLix.Code.Globalization

@@ -22,4 +22,9 @@ namespace GarreLix.Code.Transform
 
         Hashtable UserAccTable { get; set; }
     }
+
+    [System.Serializable]
+    public class SpellerProperties
+    {
+    }
 }

@@ -26,6 +26,15 @@ namespace GarreLix.Resources.Encoders
         bool Decode(IKeyInfo key, byte[] encoded, out byte[] data);
     }
 
+    public interface IKeyInfo
+    {
+    }
+
+    public class DataRecord
+    {
+        public IResTransformer op;
+    }
+
     public interface IForwardChain : IResTransformer
     {
         List<DataRecord> DataSequence { get; }

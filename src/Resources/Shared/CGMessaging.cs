@@ -155,5 +155,9 @@ namespace GarreLix.Resources.Shared
 			return User.CompareTo(o.User);
 		}
 	}
+	[Serializable]
+	public class ProjPeer : MessageTopicPeer
+	{
+	}
 	#endregion
 }

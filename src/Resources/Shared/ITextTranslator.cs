@@ -8,4 +8,9 @@ namespace GarreLix.Resources.Shared
         string Translate(string Source, int iLangPair);
         TranslatorInfo [] GetOptions();
     }
+
+    [System.Serializable]
+    public class TranslatorInfo
+    {
+    }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Globalization;
 using System.Text.RegularExpressions;
@@ -119,5 +120,30 @@ namespace GarreLix.Resources.Shared
         void Commit();
         void Abort();
         void Print(string indexfile, string datafile);
+    }
+
+    [Serializable]
+    public class DBMessages
+    {
+    }
+
+    [Serializable]
+    public class ResPageFrame
+    {
+    }
+
+    [Serializable]
+    public class ProjectInfo
+    {
+    }
+
+    [Serializable]
+    public class TextComment
+    {
+    }
+
+    [Serializable]
+    public class TextMonitor
+    {
     }
 }

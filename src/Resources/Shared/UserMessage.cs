@@ -175,4 +175,14 @@ namespace GarreLix.Resources.Shared
 			return str;
 		}
 	}
+
+	[Serializable]
+	public class Originators
+	{
+	}
+
+	[Serializable]
+	public class MessageSender
+	{
+	}
 }
