@@ -14,11 +14,11 @@ namespace GarreLix.Resources.Shared
 	{
 		#region IComparable Members
 		/// <summary>
-		/// Expects a ResOptStrItem and sorts by descending Score. With this at 3 and obj at 5 it
+		/// Expects a ResOptItemBase and sorts by descending Score. With this at 3 and obj at 5 it
 		/// returns 1, so higher-scored options come first.
 		/// </summary>
 		public int CompareTo(object obj)
-		{	ResOptStrItem its = obj as ResOptStrItem;
+		{	ResOptItemBase its = obj as ResOptItemBase;
 			if( its.Score > Score )
 				return 1;
 			else if( its.Score < Score )
