@@ -146,7 +146,7 @@ namespace GarreLix.Resources.Shared
 
 		public int CompareTo(object obj)
 		{
-			ProjPeer o=obj as ProjPeer;
+			MessageTopicPeer o=obj as MessageTopicPeer;
 			if(Online!=o.Online)
 			{
 				if(Online) return -1;
