@@ -67,12 +67,14 @@ namespace GarreLix.Tests
             return iter;
         }
 
-        static string Walk(ResItemIndex start, Func<ResItemIndex[], bool> step)
+        delegate bool Step(out ResItemIndex resid);
+
+        static string Walk(ResItemIndex start, Step step)
         {
             var seen = new List<string> { start.resid[0].ToString() };
-            var res = new ResItemIndex[1];
-            while (step(res))
-                seen.Add(res[0].resid[0].ToString());
+            ResItemIndex res;
+            while (step(out res))
+                seen.Add(res.resid[0].ToString());
             return string.Join(",", seen);
         }
 
@@ -100,7 +102,7 @@ namespace GarreLix.Tests
         {
             var iter = Joined("1,2,3,4", second, join);
 
-            Assert.Equal(walk, Walk(iter.GetFirst(), r => iter.NextItem(out r[0])));
+            Assert.Equal(walk, Walk(iter.GetFirst(), iter.NextItem));
             Assert.Equal(walk.Split(',').Length, iter.Count());
         }
 
@@ -114,7 +116,7 @@ namespace GarreLix.Tests
         {
             var iter = Joined(first, second, join);
 
-            Assert.Equal(walk, Walk(iter.GetLast(), r => iter.PrevItem(out r[0])));
+            Assert.Equal(walk, Walk(iter.GetLast(), iter.PrevItem));
         }
 
         [Fact]

@@ -3,7 +3,6 @@
  * encoding runs the inner chain first, decoding runs it last. The base traces and decodes for
  * every chain, and leaves the direction, the links and the encoding to the derived class.
  */
-using System;
 using System.Collections.Generic;
 
 namespace GarreLix.Resources.Encoders
