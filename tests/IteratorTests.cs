@@ -14,7 +14,7 @@ namespace GarreLix.Tests
 
         public ListIter(string ids)
         {
-            items = ids.Split(',').Select(id => Index(byte.Parse(id))).ToList();
+            items = ids.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(id => Index(byte.Parse(id))).ToList();
         }
 
         public static ResItemIndex Index(byte id)
@@ -93,12 +93,12 @@ namespace GarreLix.Tests
         }
 
         [Theory]
-        [InlineData(ResSetJoinType.Inner, "1,3,5", "1,3")]
+        [InlineData(ResSetJoinType.Inner, "2,4,5", "2,4")]
         [InlineData(ResSetJoinType.Left, "3,5", "1,2,3,4")]
-        [InlineData(ResSetJoinType.Right, "1,5,6", "1,5,6")]
-        [InlineData(ResSetJoinType.Outer, "1,5,6", "1,2,3,4,5,6")]
-        [InlineData(ResSetJoinType.ExceptFor, "2,5", "1,3,4")]
-        public void NextItemWalksTheKeptItemsThenTheSecondsForRightAndOuter(ResSetJoinType join, string second, string walk)
+        [InlineData(ResSetJoinType.Right, "0,4", "4,0")]
+        [InlineData(ResSetJoinType.Outer, "0,4,6", "1,2,3,4,0,6")]
+        [InlineData(ResSetJoinType.ExceptFor, "1,5", "2,3,4")]
+        public void NextItemWalksTheKeptItemsThenTheSecondsOthersForRightAndOuter(ResSetJoinType join, string second, string walk)
         {
             var iter = Joined("1,2,3,4", second, join);
 
@@ -107,16 +107,26 @@ namespace GarreLix.Tests
         }
 
         [Theory]
-        [InlineData(ResSetJoinType.Inner, "1,2,3,4", "2,4,5", "4,2")]
+        [InlineData(ResSetJoinType.Inner, "1,2,3,4", "1,3,5", "3,1")]
         [InlineData(ResSetJoinType.Left, "1,2,3", "5", "3,2,1")]
-        [InlineData(ResSetJoinType.Right, "1,2,3,4", "0,4", "4,0")]
-        [InlineData(ResSetJoinType.Outer, "3,4", "1,4", "4,3,1")]
-        [InlineData(ResSetJoinType.ExceptFor, "1,2,3,4", "3", "4,2,1")]
+        [InlineData(ResSetJoinType.Right, "1,2,3,4", "0,1,5", "1,5,0")]
+        [InlineData(ResSetJoinType.Outer, "3,4", "1,5", "4,3,5,1")]
+        [InlineData(ResSetJoinType.ExceptFor, "1,2,3,4", "4", "3,2,1")]
         public void PrevItemWalksBackTheSameWay(ResSetJoinType join, string first, string second, string walk)
         {
             var iter = Joined(first, second, join);
 
             Assert.Equal(walk, Walk(iter.GetLast(), iter.PrevItem));
+        }
+
+        [Theory]
+        [InlineData(ResSetJoinType.Inner, 0)]
+        [InlineData(ResSetJoinType.Left, 0)]
+        [InlineData(ResSetJoinType.Right, 2)]
+        [InlineData(ResSetJoinType.ExceptFor, 0)]
+        public void AnEmptyFirstSideKeepsOnlyTheSecondsItemsForRightAndOuter(ResSetJoinType join, long count)
+        {
+            Assert.Equal(count, Joined("", "3,4", join).Count());
         }
 
         [Fact]

@@ -124,10 +124,14 @@ namespace GarreLix.Resources.Shared
             {
                 ResItemIndex res = null;
                 res = LocalGetFirst();
+                _inNextIter = (res == null);
                 if (res == null)
                     res = nextIter.GetFirst();
                 else
                     nextIter.GetFirst();
+
+                if (res != null && !Contains(res))
+                    NextItem(out res);        // the first item the join keeps
 
                 return res;
             }
@@ -141,10 +145,14 @@ namespace GarreLix.Resources.Shared
             {
                 ResItemIndex res = null;
                 res = LocalGetLast();
+                _inNextIter = (res == null);
                 if (res == null)
                     res = nextIter.GetLast();
                 else
                     nextIter.GetLast();
+
+                if (res != null && !Contains(res))
+                    PrevItem(out res);        // the last item the join keeps
 
                 return res;
             }
@@ -270,14 +278,14 @@ namespace GarreLix.Resources.Shared
                        }
 
                        if (resid == null)
-                           nextIter.NextItem(out resid);
+                           NextIterItem(out resid, true);
 
                        return (resid != null);
 
                    case ResSetJoinType.Outer:
                        LocalNextItem(out resid);
                        if (resid == null)
-                           nextIter.NextItem(out resid);
+                           NextIterItem(out resid, true);
 
                        return (resid != null);
 
@@ -334,14 +342,14 @@ namespace GarreLix.Resources.Shared
                        }
 
                        if (resid == null)
-                           nextIter.PrevItem(out resid);
+                           NextIterItem(out resid, false);
 
                        return (resid != null);
 
                    case ResSetJoinType.Outer:
                        LocalPrevItem(out resid);
                        if( resid == null )
-                        nextIter.PrevItem(out resid);
+                        NextIterItem(out resid, false);
 
                        return (resid != null);
 
@@ -363,6 +371,27 @@ namespace GarreLix.Resources.Shared
            }
        }
 
+
+       // Once the local items run out, Right and Outer walks go on with nextIter from its first
+       // (or last) item, passing over the items that the local side has already given.
+       private void NextIterItem(out ResItemIndex resid, bool forward)
+       {
+           if (!_inNextIter)
+               resid = forward ? nextIter.GetFirst() : nextIter.GetLast();
+           else if (forward)
+               nextIter.NextItem(out resid);
+           else
+               nextIter.PrevItem(out resid);
+           _inNextIter = true;
+
+           while (resid != null && LocalContains(resid))
+           {
+               if (forward)
+                   nextIter.NextItem(out resid);
+               else
+                   nextIter.PrevItem(out resid);
+           }
+       }
 
        public bool Contains(ResItemIndex resid)
        {
@@ -462,6 +491,7 @@ namespace GarreLix.Resources.Shared
 
         protected IResEnum nextIter;
         protected ResSetJoinType joinType;
+        private bool _inNextIter = false;     // a Right or Outer walk has gone on to nextIter
         private string _dbname = "";
         private bool _enforced = false;
         public static System.Collections.Hashtable CurrentDirs =null;
