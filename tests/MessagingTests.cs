@@ -33,6 +33,15 @@ namespace GarreLix.Tests
         }
 
         [Fact]
+        public void HeaderOfARootTopicGivesItsOwnRouteId()
+        {
+            var msg = Message();
+            msg.Topic = new MessageTopic { Name = "Proj", RouteID = 7 };
+
+            Assert.EndsWith("\r\nRouteID: 7\r\nTopic: Proj\r\n", msg.GetHeader("/"));
+        }
+
+        [Fact]
         public void HeaderWithoutTopicNamesTheTopicId()
         {
             var msg = Message();

@@ -143,8 +143,8 @@ namespace GarreLix.Resources.Shared
 			{
 			      string tpc=Topic.Name;
 			      MessageTopic top=Topic.ParentTopic;
-			      // Stays -1 when Topic has no parent, because the loop never runs.
-			      long rid=-1;
+			      // Topic's own RouteID when Topic is itself the root.
+			      long rid=Topic.RouteID;
 			      while(top!=null)
 			      {
 			      	     tpc=top.Name+path_sep+tpc;
