@@ -186,8 +186,10 @@ namespace GarreLix.Resources.Shared
 				if(value!=null && _data!=null && _data.Length>0)
 				{
 					if(Encoder==null)
+					{	base.Encoder = value;	// a mismatched chain throws before the data changes
 						if(((IResTransformer)value).Encode(AccessKey,_data,out tmp))
 							_data=tmp;
+					}
 				}
 				base.Encoder = value;
 			}
@@ -303,8 +305,10 @@ namespace GarreLix.Resources.Shared
 				if(value!=null && _data!=null && _data.Length>0)
 				{
 					if(Encoder==null)
+					{	base.Encoder = value;	// a mismatched chain throws before the data changes
 						if(((IResTransformer)value).Encode(AccessKey,_data,out tmp))
 							_data=tmp;
+					}
 				}
 				base.Encoder = value;
 			}

@@ -270,8 +270,8 @@ namespace GarreLix.Resources.Shared
 		#region Encoding Property related
 
 		/// This is what the Encoder setter does, except it makes
-		/// sure encode whatever data is already there before assigning
-		/// the new chain.
+		/// sure encode whatever data is already there once the new
+		/// chain is assigned.
 
 		[System.Xml.Serialization.SoapIgnore()]
 		[System.Xml.Serialization.XmlIgnore()]
@@ -282,14 +282,15 @@ namespace GarreLix.Resources.Shared
 				return base.Encoder;
 			}
 			
-			// When the first encoder is assigned and plain text is already present, that text is
-			// encoded in place before the chain is attached. If encoding fails, the text is
-			// replaced by a fixed failure message.
+			// When the first encoder is assigned and plain text is already present, the chain is
+			// attached first, so a mismatched one throws before the text changes, and then that
+			// text is encoded in place. If encoding fails, the text is replaced by a fixed failure message.
 			set
 			{
 				string enctext;
 				if(value != null && Encoder == null && !String.IsNullOrEmpty(_text))
 				{
+					base.Encoder = value;
 					if(!((IResTransformer)value).Encode(AccessKey, _text, out enctext)) _text = "Text encoding failed ... ";
 					else _text = enctext;
 				}

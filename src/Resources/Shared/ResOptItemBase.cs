@@ -51,8 +51,8 @@ namespace GarreLix.Resources.Shared
 		#region Encoding Property related
 
 		/// This is what the Encoder setter does, except it makes
-		/// sure encode whatever data is already there before assigning
-		/// the new chain.
+		/// sure encode whatever data is already there once the new
+		/// chain is assigned.
 
 		[System.Xml.Serialization.SoapIgnore()]
 		[System.Xml.Serialization.XmlIgnore()]
@@ -63,13 +63,14 @@ namespace GarreLix.Resources.Shared
 				return base.Encoder;
 			}
 			
-			// When the first encoder is attached, existing plain text is encoded in place. On
-			// failure it is replaced by the failure message.
+			// When the first encoder is attached (a mismatched one throws before the text changes),
+			// existing plain text is encoded in place. On failure it is replaced by the failure message.
 			set
 			{
 				string enctext;
 				if(value != null && Encoder == null && !String.IsNullOrEmpty(_text))
 				{
+					base.Encoder = value;
 					if(!((IResTransformer)value).Encode(AccessKey, _text, out enctext)) _text = "Text encoding failed ... ";
 					else _text = enctext;
 				}
