@@ -27,6 +27,15 @@ namespace GarreLix.Tests
         }
 
         [Fact]
+        public void DisassociatedWithoutAProjectNumberKeepsNoProject()
+        {
+            var rn = RecordNotification.Parse(new SysEvent(), "System Notification: Record Disassociated", Body);
+
+            Assert.Equal(TextRecordModification.Disassociated, rn.ChangeType);
+            Assert.Equal(-1, rn.ProjectID);
+        }
+
+        [Fact]
         public void RecordNotificationIsNullWhenSubjectOrBodyDoNotMatch()
         {
             Assert.Null(RecordNotification.Parse(new SysEvent(), "Record Changed", Body));

@@ -46,7 +46,7 @@ namespace GarreLix.Resources.Shared
 			else if(act.IndexOf("Disassociated")==0)
 			{
 				rn.ChangeType=TextRecordModification.Disassociated;
-				rn.ProjectID=long.Parse(m1.Groups["pid"].Value);
+				if(m1.Groups["pid"].Success) rn.ProjectID=long.Parse(m1.Groups["pid"].Value);
 			}
 			rn.Date=DateTime.Parse(m2.Groups["date"].Value);
 			rn.TableName=m2.Groups["n"].Value;
