@@ -199,7 +199,7 @@ namespace GarreLix.Resources.Encoders
 
         public override IResTransformer Transformer
         {
-            get { return (IResTransformer)_transf; }
+            get { return _transf; }
             set 
             { 
                 _transf= value as T; 

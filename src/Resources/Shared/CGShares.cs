@@ -187,7 +187,7 @@ namespace GarreLix.Resources.Shared
 				{
 					if(Encoder==null)
 					{	base.Encoder = value;	// a mismatched chain throws before the data changes
-						if(((IResTransformer)value).Encode(AccessKey,_data,out tmp))
+						if(value.Encode(AccessKey,_data,out tmp))
 							_data=tmp;
 					}
 				}
@@ -230,7 +230,7 @@ namespace GarreLix.Resources.Shared
 				byte[] res;
 				if(Decoder!=null && RawData!=null && RawData.Length>0)
 				{
-					if((Decoder as IResTransformer).Decode(AccessKey,RawData,out res))
+					if(Decoder.Decode(AccessKey,RawData,out res))
 						return res;
 				}
 				return RawData;
@@ -240,7 +240,7 @@ namespace GarreLix.Resources.Shared
 				byte[] res;
 				if(Encoder!=null && value!=null && value.Length>0)
 				{
-					if(!((Encoder as IResTransformer).Encode(AccessKey,value,out res)))
+					if(!Encoder.Encode(AccessKey,value,out res))
 						RawData=null;
 					else RawData=res;
 				}
@@ -306,7 +306,7 @@ namespace GarreLix.Resources.Shared
 				{
 					if(Encoder==null)
 					{	base.Encoder = value;	// a mismatched chain throws before the data changes
-						if(((IResTransformer)value).Encode(AccessKey,_data,out tmp))
+						if(value.Encode(AccessKey,_data,out tmp))
 							_data=tmp;
 					}
 				}
@@ -349,7 +349,7 @@ namespace GarreLix.Resources.Shared
 				byte[] res;
 				if(Decoder!=null && RawData!=null && RawData.Length>0)
 				{
-					if((Decoder as IResTransformer).Decode(AccessKey,RawData,out res))
+					if(Decoder.Decode(AccessKey,RawData,out res))
 						return res;
 				}
 				return RawData;
@@ -359,7 +359,7 @@ namespace GarreLix.Resources.Shared
 				byte[] res;
 				if(Encoder!=null && value!=null && value.Length>0)
 				{
-					if(!((Encoder as IResTransformer).Encode(AccessKey,value,out res)))
+					if(!Encoder.Encode(AccessKey,value,out res))
 						RawData=null;
 					else RawData=res;
 				}

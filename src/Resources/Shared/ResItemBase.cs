@@ -258,8 +258,7 @@ namespace GarreLix.Resources.Shared
 
 	/// <summary>
 	/// Stores the resource as a string. Text encodes through Encoder on write and decodes through
-	/// Decoder on read, while RawText holds the stored form, which may be encoded. The chains are
-	/// cast to IResTransformer, so they must implement it.
+	/// Decoder on read, while RawText holds the stored form, which may be encoded.
 	/// </summary>
 	[Serializable]
 	public  class ResStrItemBase: ResItemBase
@@ -291,7 +290,7 @@ namespace GarreLix.Resources.Shared
 				if(value != null && Encoder == null && !String.IsNullOrEmpty(_text))
 				{
 					base.Encoder = value;
-					if(!((IResTransformer)value).Encode(AccessKey, _text, out enctext)) _text = "Text encoding failed ... ";
+					if(!value.Encode(AccessKey, _text, out enctext)) _text = "Text encoding failed ... ";
 					else _text = enctext;
 				}
 
@@ -346,7 +345,7 @@ namespace GarreLix.Resources.Shared
 				if(Decoder == null || String.IsNullOrEmpty(RawText))
 					return RawText;
 
-				if(((IResTransformer)Decoder).Decode(AccessKey, RawText, out dectext))
+				if(Decoder.Decode(AccessKey, RawText, out dectext))
 					return dectext;
 				else return RawText;
 
@@ -359,7 +358,7 @@ namespace GarreLix.Resources.Shared
 				{
 					RawText=value;
 				}else
-				{	if(!((IResTransformer)Encoder).Encode(AccessKey, value, out enctext))
+				{	if(!Encoder.Encode(AccessKey, value, out enctext))
 						RawText="Text encoding failed ... ";
 					else RawText = enctext;
 				}

@@ -71,7 +71,7 @@ namespace GarreLix.Resources.Shared
 				if(value != null && Encoder == null && !String.IsNullOrEmpty(_text))
 				{
 					base.Encoder = value;
-					if(!((IResTransformer)value).Encode(AccessKey, _text, out enctext)) _text = "Text encoding failed ... ";
+					if(!value.Encode(AccessKey, _text, out enctext)) _text = "Text encoding failed ... ";
 					else _text = enctext;
 				}
 
@@ -126,7 +126,7 @@ namespace GarreLix.Resources.Shared
 				if(Decoder == null || String.IsNullOrEmpty(RawText))
 					return RawText;
 
-				if(((IResTransformer)Decoder).Decode(AccessKey, RawText, out dectext))
+				if(Decoder.Decode(AccessKey, RawText, out dectext))
 					return dectext;
 				else return RawText;
 			}
@@ -136,7 +136,7 @@ namespace GarreLix.Resources.Shared
 				{
 					RawText=value;
 				}else
-				{	if(!((IResTransformer)Encoder).Encode(AccessKey, value, out enctext))
+				{	if(!Encoder.Encode(AccessKey, value, out enctext))
 						RawText="Text encoding failed ... ";
 					else RawText = enctext;
 				}
