@@ -243,7 +243,7 @@ namespace GarreLix.Resources.Encoders
                 {
                     List<DataRecord> res = new List<DataRecord>();
                     if( _next != null )
-                        res.AddRange(_next.DataSequence.ToArray());
+                        res.AddRange(_next.DataSequence);
 
                     res.Add(_transf.Result);
                     return res;

@@ -122,8 +122,7 @@ namespace GarreLix.Resources.Shared
                 return LocalGetFirst();
             else
             {
-                ResItemIndex res = null;
-                res = LocalGetFirst();
+                ResItemIndex res = LocalGetFirst();
                 _inNextIter = (res == null);
                 if (res == null)
                     res = nextIter.GetFirst();
@@ -143,8 +142,7 @@ namespace GarreLix.Resources.Shared
                 return LocalGetLast();
             else
             {
-                ResItemIndex res = null;
-                res = LocalGetLast();
+                ResItemIndex res = LocalGetLast();
                 _inNextIter = (res == null);
                 if (res == null)
                     res = nextIter.GetLast();

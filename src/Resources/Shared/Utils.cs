@@ -60,7 +60,6 @@ namespace GarreLix.Resources.Shared
 		{	string str=reg_sp.Replace(txt," ");
 
 			int pos=str.IndexOf('\\');
-			int removed=0;
 			int crlflen=0;
 			while(pos!=-1 && pos < str.Length-1)
 			{
@@ -77,7 +76,6 @@ namespace GarreLix.Resources.Shared
 				if(escrep!="")
 				{	str=str.Remove(pos,2);
 					str=str.Insert(pos,escrep);
-					removed+=2-escrep.Length;
 				}
 				
 				pos=str.IndexOf('\\',pos+(escrep!=""?escrep.Length:2));
@@ -154,7 +152,7 @@ namespace GarreLix.Resources.Shared
 			{
 				byte b=ToArray[atIndex+intsize-j-1];
 				i<<=8;
-				i|=(int)(b);
+				i|=b;
 			}
 			return i;
 		}
