@@ -120,7 +120,7 @@ namespace GarreLix.Resources.Shared
 		/// Throws when fewer than four bytes remain after atIndex.
 		/// </summary>
 		static public void StoreInt(int TheInt, byte[] ToArray, int atIndex)
-		{	int intsize=4; // size (bytes) of an Int32 variable
+		{	int intsize=sizeof(int);
 			if(atIndex+intsize>ToArray.Length)
 			{
 				throw new Exception("can't access beyond end of array");
@@ -140,7 +140,7 @@ namespace GarreLix.Resources.Shared
 		/// used.
 		/// </summary>
 		static public int RetrieveInt(byte[] ToArray, int atIndex)
-		{	int intsize=4; // size (bytes) of an Int32 variable
+		{	int intsize=sizeof(int);
 			if(atIndex+intsize>ToArray.Length)
 			{
 				throw new Exception("can't access beyond end of array");
