@@ -139,9 +139,9 @@ namespace GarreLix.Resources.Shared
 		/// Reads the four bytes from the highest index down, which reverses the order StoreInt
 		/// used.
 		/// </summary>
-		static public int RetrieveInt(byte[] ToArray, int atIndex)
+		static public int RetrieveInt(byte[] FromArray, int atIndex)
 		{	int intsize=sizeof(int);
-			if(atIndex+intsize>ToArray.Length)
+			if(atIndex+intsize>FromArray.Length)
 			{
 				throw new Exception("can't access beyond end of array");
 	   		}
@@ -150,7 +150,7 @@ namespace GarreLix.Resources.Shared
 			int i=0;
 			for(int j=0;j<intsize ;j++)
 			{
-				byte b=ToArray[atIndex+intsize-j-1];
+				byte b=FromArray[atIndex+intsize-j-1];
 				i<<=8;
 				i|=b;
 			}
